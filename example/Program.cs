@@ -65,10 +65,9 @@ public class Game
         hp.enemy = enemy;
         hp.invf = 0.1f;
 
-        var knife = new GameObject(true).AddComponent<Rigidbody2D>();
-        knife.gravityScale = 0;
         boss = new GameObject().AddComponent<boss1>();
-        boss.knife0 = knife;
+        boss.knife0 = new GameObject(true).AddComponent<Rigidbody2D>();
+        boss.knife0.gravityScale = 0;
         boss.joe = new GameObject().transform;
         boss.target = player.transform;
 
@@ -83,11 +82,7 @@ public class Game
         int frames = 1;
         foreach (var word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
             if (word[0] == '*') frames = int.Parse(word[1..]);
-            else if (word.Contains(','))
-            {
-                var xy = word.Split(',');
-                Input.mousePosition = new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0);
-            }
+            else if (word.Split(',') is [var x, var y]) Input.mousePosition = new Vector3(float.Parse(x), float.Parse(y), 0);
             else keys.Add(Enum.Parse<KeyCode>(word, true));
         for (int i = 0; i < frames; i++) Scene.Step(keys);
         return State();

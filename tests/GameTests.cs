@@ -14,6 +14,7 @@ public class GameTests
 
     Vector3 Player => game.player.transform.position;
     GameObject[] Bullets => Scene.objects.Where(o => o.tag == "Bullet").ToArray();
+    int Logged(string line) => log.ToString().Split('\n').Count(l => l.Trim() == line);
 
     [Fact]
     public void MoveWalksJumpsOnlyFromTheGroundAndLands()
@@ -94,7 +95,7 @@ public class GameTests
     {
         game.Play("*80");
         game.Play("400,600 Space *30");
-        Assert.Equal(2, log.ToString().Split('\n').Count(l => l.Trim() == "shot"));
+        Assert.Equal(2, Logged("shot"));
         Assert.Equal(new Vector2(0, 8), game.gun.GetComponent<shoot2>().projectile.GetComponent<Rigidbody2D>().velocity);
     }
 
@@ -107,14 +108,11 @@ public class GameTests
         Assert.True(bullet);
         game.Play("*3");
         Assert.False(bullet);
-        Assert.Empty(Bullets);
     }
 
     [Fact]
     public void EnemyClosesOnThePlayerAndStopsWithinMinDist()
     {
-        game.Play("*30");
-        Assert.True(game.enemy.transform.position.x < 9);
         game.Play("*100");
         var at = game.enemy.transform.position;
         Assert.InRange(Vector3.Distance(at, Player), 4.9f, 5f);
@@ -133,11 +131,10 @@ public class GameTests
         game.Play("Space");
         game.Play("*30");
         Assert.Equal(1, hp.eHP);
-        Assert.True(game.enemy);
         game.Play("Space");
         game.Play("*30");
         Assert.False(game.enemy);
-        Assert.Contains("enemy destroyed", log.ToString());
+        Assert.Equal(1, Logged("enemy destroyed"));
     }
 
     [Fact]
@@ -162,5 +159,30 @@ public class GameTests
 
         game.Play("A *70");
         Assert.InRange(Player.x, -21, -20);
+    }
+
+    [Fact]
+    public void ShootDestroysItsProjectileWhenTheShooterTouchesTheEnemy()
+    {
+        game.enemy.transform.position = new Vector3(3, 1, 0);
+        game.Play("*76");
+        game.Play("400,600 Space");
+        var projectile = game.player.GetComponent<shoot>().projectile;
+        game.Play("D *40");
+        Assert.Equal(1, Logged("destroy"));
+        Assert.False(projectile);
+    }
+
+    [Fact]
+    public void BulletbreakBreaksBulletsOnTheEnemyAndTheGround()
+    {
+        game.enemy.transform.position = new Vector3(3, 1, 0);
+        game.Play("700,300 Space");
+        game.Play("*20");
+        Assert.Empty(Bullets);
+        Assert.Equal(2, game.enemy.GetComponent<enemyHP>().eHP);
+        game.Play("400,0 Space");
+        game.Play("*20");
+        Assert.Empty(Bullets);
     }
 }

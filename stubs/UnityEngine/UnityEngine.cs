@@ -15,6 +15,7 @@ namespace UnityEngine
         internal bool dead;
 
         public static implicit operator bool(Object o) => o is not null && !o.dead;
+
         static GameObject Of(Object o) => o as GameObject ?? ((Component)o).gameObject;
 
         // Fields that point into the original point into the copy.
@@ -32,8 +33,8 @@ namespace UnityEngine
             return (T)map[original];
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Copy(original, null, position, rotation);
-
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            Copy(original, null, position, rotation);
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             Copy(original, parent, Of(original).transform.position, Of(original).transform.rotation);
 
@@ -106,7 +107,7 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public float magnitude => MathF.Sqrt(x * x + y * y);
-        public void Normalize() => this = magnitude > 1e-5f ? this * (1 / magnitude) : new Vector2();
+        public void Normalize() => this = ((Vector3)this).normalized;
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);

@@ -14,7 +14,8 @@ public class bulletbreak : MonoBehaviour
         
     }
 
-    void onCollisionEnter2D(Collision2D other)
+    void OnCollisionEnter2D(Collision2D other)
     {
+        Destroy(gameObject);
     }
 }

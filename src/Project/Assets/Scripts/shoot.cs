@@ -88,7 +88,7 @@ public class shoot : MonoBehaviour
         projectile.GetComponent<Rigidbody2D>().velocity = dir * speed;
     }
 
-    void onCollisionEnter2D(Collision2D other)
+    void OnCollisionEnter2D(Collision2D other)
     {
         if (other.gameObject.tag == "enemy")
         {
