@@ -147,6 +147,8 @@ public class GameTests
         var knife = game.boss.projectile.transform.position;
         Assert.Equal(1.4f, knife.magnitude, 3);
         Assert.Equal(Player.normalized.x, knife.normalized.x, 3);
+        game.Play("*60");
+        Assert.True(Vector3.Distance(game.boss.projectile.transform.position, Player) < 0.15f);
     }
 
     [Fact]

@@ -40,7 +40,7 @@ public class boss1 : MonoBehaviour
 
         if (first == true)
         {
-            Vector3 dire = (target.transform.position - knife0.transform.position).normalized;
+            Vector3 dire = (target.transform.position - projectile.transform.position).normalized;
             projectile.MovePosition(projectile.transform.position + dire * speed * Time.fixedDeltaTime);
         }
 
