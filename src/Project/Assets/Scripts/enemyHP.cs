@@ -4,14 +4,14 @@ public class enemyHP : MonoBehaviour
 {
     public float eHP = 3;
     public float invf;
-    private float nextFire;
+    private float nextHit;
     public GameObject enemy;
 
     private void OnCollisionEnter2D(Collision2D other)
     {
-        if (other.gameObject.tag == "Bullet" && Time.time > nextFire)
+        if (other.gameObject.tag == "Bullet" && Time.time > nextHit)
         {
-            nextFire = Time.time + invf;
+            nextHit = Time.time + invf;
             eHP--;
             Debug.Log("hit");
         }
