@@ -31,9 +31,7 @@ public class boss1 : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.E))
         {
-            Vector2 pos = new Vector2(transform.position.x - 1, transform.position.y);
             projectile = Instantiate(knife0, joe);
-            Vector3 dire = (target.transform.position - knife0.transform.position).normalized;
             first = true;
             Debug.Log("A1");
         }
@@ -59,7 +57,6 @@ public class boss1 : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.E))
         {
-            Vector2 pos = new Vector2(joe.position.x + 2, joe.position.y);
             projectile = Instantiate(knife0, joe);
             Vector3 dire = (target.transform.position - knife0.transform.position).normalized;
             knife0.MovePosition(joe.transform.position + dire * speed * Time.fixedDeltaTime);

@@ -20,7 +20,6 @@ public class enemyAI : MonoBehaviour
         if (Vector3.Distance(transform.position,Player.position)>=MinDist)
         {
             transform.position += transform.forward * MoveSpeed * Time.deltaTime;
-           float dist = Vector3.Distance(transform.position, Player.position);
         }
 
     }
